@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public enum PowerUpType { Speed, Strength, None };
+
 /// <summary>
 /// Holds a single power-up kind given through its constructor.
 /// </summary>
@@ -7,7 +9,6 @@ public class BoostNode : MonoBehaviour
 {
    
 
-    public enum PowerUpType { Speed, Strength};
     private PowerUpType boost;
 
     // Start is called before the first frame update

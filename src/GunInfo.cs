@@ -29,6 +29,7 @@ public class GunInfo : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        currentAmmo = maxAmmo;
         // The loop starts at Start and runs for the object's life, firing or not.
         StartCoroutine(FiringRoutine());
 

@@ -14,7 +14,8 @@ public class GunPickupScript : BasePickup
     // Update is called once per frame
     void Update()
     {
-        
+        // A gun a player holds is parented to them and never expires.
+        if (transform.parent == null && Time.time > timeSpawned + destroyDelayInSeconds) Destroy(gameObject);
     }
 
     private void OnTriggerEnter(Collider other)

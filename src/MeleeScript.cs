@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Sword component whose swing and hit hooks do nothing yet.
+/// Enemy sword: a hit kills a player who is not invincible; the swing hook does nothing yet.
 /// </summary>
 public class MeleeScript : MonoBehaviour
 {
@@ -29,6 +29,11 @@ public class MeleeScript : MonoBehaviour
       
         if(collision.gameObject.CompareTag("Player"))
         {
+            TopDownPlayerController player = collision.gameObject.GetComponent<TopDownPlayerController>();
+            if (!player.invincible)
+            {
+                player.setDead();
+            }
         }
 
     }

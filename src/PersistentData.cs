@@ -33,6 +33,10 @@ public class PersistentData : MonoBehaviour
         scoreText.text = "Score: " + score;
     }
 
+    public void updateMaxPlayers(int count) {
+        maxPlayers = count;
+    }
+
     public void RemovePIP(TopDownPlayerController player) {
 
         Destroy(player.GetComponentInChildren<PIP>().gameObject);

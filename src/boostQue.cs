@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Stack of pending boosts; the newest added is handed out first.
 /// </summary>
-public class BoostQ : MonoBehaviour
+public class boostQue : MonoBehaviour
 {
     private List<BoostNode> nodes;
 
@@ -21,20 +21,31 @@ public class BoostQ : MonoBehaviour
         
     }
 
-    private void addBoostToQ(BoostNode.PowerUpType boost)
+    public void addBoostToQ(PowerUpType boost)
     {
         BoostNode node = new BoostNode(boost);
         nodes.Add(node);
     }
 
     /// <summary>
-    /// Takes from the end, so order is last in, first out; throws on an empty list.
+    /// Takes from the end, so order is last in, first out; an empty list gives None.
     /// </summary>
-    private BoostNode getNextBoost()
+    public PowerUpType getNextBoost()
     {
-        BoostNode node = nodes[nodes.Count - 1];
-        nodes.RemoveAt(nodes.Count - 1);
-        return node;
+        PowerUpType boost = peakBoost();
+        if (nodes.Count > 0)
+        {
+            nodes.RemoveAt(nodes.Count - 1);
+        }
+        return boost;
+    }
+
+    /// <summary>
+    /// The boost getNextBoost would hand out, left in the list.
+    /// </summary>
+    public PowerUpType peakBoost()
+    {
+        return nodes.Count == 0 ? PowerUpType.None : nodes[nodes.Count - 1].boost;
     }
 
     /// <summary>
@@ -42,8 +53,7 @@ public class BoostQ : MonoBehaviour
     /// </summary>
     private class BoostNode
     {
-        public enum PowerUpType { Speed, Strength };
-        private PowerUpType boost;
+        public PowerUpType boost;
 
         public BoostNode(PowerUpType boost)
         {

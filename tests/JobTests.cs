@@ -1,0 +1,185 @@
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.AI;
+using UnityEngine.InputSystem;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using static Game;
+
+/// <summary>One test a job of the game, from the example's start.</summary>
+public class JobTests
+{
+    [Fact]
+    public void MenuMusicLivesIntoTheLobbyOnly()
+    {
+        Start();
+        Play("wait 0.1", "play", "wait 0.1");
+        Assert.NotNull(GameObject.Find("Music"));
+        Play("join", "wait 0.1", "1 StartGame", "wait 0.01");
+        Assert.Equal("SampleScene", SceneManager.GetActiveScene().name);
+        Assert.Null(GameObject.Find("Music"));
+    }
+
+    [Fact]
+    public void PlayersJoinAndLeaveTheLobby()
+    {
+        Start();
+        Play("play", "join");
+        Assert.Equal("1/4", Text("PlayerNames"));
+        Play("join", "wait 0.1");
+        Assert.Equal("2/4", Text("PlayerNames"));
+        Assert.Equal("PlayersObj", Player(2).transform.parent.name);
+        Assert.Equal("LobbyActions", Player(2).GetComponent<PlayerInput>().currentActionMap);
+        Assert.Equal(new Vector3(225, -125, 0), Player(2).getMyPIP().GetComponent<RectTransform>().anchoredPosition3D);
+        Assert.Equal("Hat2", Player(2).GetComponentInChildren<SkinnedMeshRenderer>().material.name);
+        Assert.Null(GameObject.Find("AbilityPanel"));
+
+        Play("1 Leave", "wait 0.1");
+        Assert.Equal("1/4", Text("PlayerNames"));
+        Assert.Equal(1, PlayerInput.all.Count);
+        // The slot and hat given back serve the fourth player.
+        Play("join", "join", "join", "wait 0.1");
+        Assert.Equal("4/4", Text("PlayerNames"));
+        Assert.Equal("Hat1", Player(4).GetComponentInChildren<SkinnedMeshRenderer>().material.name);
+        Assert.Equal("join refused\n", Play("join"));
+        Assert.Equal(4, PlayerInput.all.Count);
+    }
+
+    [Fact]
+    public void StartGameLoadsSampleSceneWithThePlayers()
+    {
+        StartGame(2);
+        Assert.Equal("SampleScene", SceneManager.GetActiveScene().name);
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(2, Data.maxPlayers);
+        Assert.All(new[] { 1, 2 }, n => Assert.Equal("Player", Player(n).GetComponent<PlayerInput>().currentActionMap));
+        Assert.NotNull(GameObject.Find("PlayersObj"));
+        Assert.Equal("join refused\n", Play("join"));
+    }
+
+    [Fact]
+    public void MoveAndLookTurnAndMoveThePlayer()
+    {
+        StartGame();
+        Play("1 Move 0 -1", "wait 0.5");
+        Assert.Equal(new Vector3(0, 6, -5), Player(1).transform.position);
+        Assert.Equal(new Vector3(0, 0, -1), Player(1).transform.forward);
+        Assert.Equal(1, Find<Animator>("Model").GetFloat("Forward"));
+        Play("1 Look 1 0", "wait 0.01");
+        Assert.Equal(new Vector3(1, 0, 0), Player(1).transform.forward);
+        Play("1 Pause", "wait 1");
+        Assert.Equal(-5.1f, Player(1).transform.position.z, 2);
+    }
+
+    [Fact]
+    public void StarterGunFiresCountsDownAndReloads()
+    {
+        StartGame();
+        Play("1 Look 0 1", "1 Fire on", "wait 1");
+        Assert.Equal("21", Ammo(1));
+        BaseBullet bullet = Find<BaseBullet>("Bullet");
+        Assert.Same(Player(1).gameObject, bullet.getOwner());
+        // The first bullets have met the wall.
+        Assert.True(Count("HitParticle") > 0);
+        Play("wait 2.1", "1 Fire off");
+        Assert.Equal("!", Ammo(1));
+        Assert.Equal(1, Field<AudioSource>(Player(1), "ReloadSound").playCount);
+        Assert.Equal(30, Field<AudioSource>(Player(1), "GunFireSoundEffect").playCount);
+        Play("wait 1.8");
+        Assert.Equal("!", Ammo(1));
+        Play("wait 0.3");
+        Assert.Equal("30", Ammo(1));
+        Play("wait 5.2");
+        Assert.Equal(0, Count("Bullet") + Count("HitParticle"));
+    }
+
+    [Fact]
+    public void BulletsKillEnemiesThatDropLoot()
+    {
+        StartGame();
+        Play("1 Look 0 -1", "1 Fire on", "wait 1");
+        // The thief from the south took two hits; its drop chases the killer.
+        Assert.Null(GameObject.Find("Thief"));
+        Assert.True(Count("HitParticle") > 0);
+        Assert.Equal(1, Count("RagDoll"));
+        Play("wait 6");
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Enemy"));
+        Assert.Equal(3, Count("RagDoll"));
+        Assert.Equal("Score: 25", Text("ScoreText"));
+        Assert.Equal(1, Count("Loot"));
+        Play("wait 10");
+        Assert.Equal(0, Count("RagDoll"));
+    }
+
+    [Fact]
+    public void LootAndBoostsGoToScoreAndQueue()
+    {
+        StartGame();
+        Drop(Scenes.loot[1], 0, -3);
+        Play("1 Move 0 -1", "wait 0.2", "1 Move 0 0", "wait 0.1");
+        Assert.Equal("Score: 10", Text("ScoreText"));
+        Assert.Equal(PowerUpType.Speed, Player(1).GetComponent<boostQue>().peakBoost());
+        Assert.Equal(new Color(0, 255, 0), Find<Image>("BoostQImage").color);
+        // A dash across the loot picks it up.
+        Drop(Scenes.loot[0], 0, -30);
+        Play("1 Move 0 -1", "1 Dash", "1 Move 0 0", "wait 0.1");
+        Assert.Equal("Score: 60", Text("ScoreText"));
+        Drop(Scenes.loot[0], 20, 20);
+        Play("wait 19.9");
+        Assert.NotNull(GameObject.Find("Loot"));
+        Play("wait 0.2");
+        Assert.Null(GameObject.Find("Loot"));
+    }
+
+    [Fact]
+    public void PickedUpGunsFireTheirOwnLoop()
+    {
+        StartGame();
+        Play("1 Move 1 0", "wait 0.4", "1 Move 0 0", "wait 0.1");
+        Assert.Equal("Gun", Player(1).transform.GetChild(4).GetComponent<MeshFilter>().mesh.name);
+        Play("1 Look 0 1", "1 Fire on", "wait 1", "wait 10");
+        Assert.Equal("30", Ammo(1));
+        Assert.True(Count("Bullet") > 0);
+        // The shotgun left lying has expired; the held gun has not.
+        Assert.Null(GameObject.Find("Shotgun"));
+        Assert.NotNull(GameObject.Find("Gun"));
+    }
+
+    [Fact]
+    public void RapidFirePadGivesTheStarterGun120Rounds()
+    {
+        StartGame();
+        Play("1 Move 0 1", "wait 0.5", "1 Move 0 0", "wait 0.1");
+        Assert.Equal("120", Ammo(1));
+        Play("1 Fire on", "wait 1.01");
+        Assert.Equal("100", Ammo(1));
+        Play("wait 5.5", "1 Fire off");
+        Assert.Equal("!", Ammo(1));
+        Play("wait 2.1");
+        Assert.Equal("30", Ammo(1));
+        // The reload ended rapid fire: 0.1 s a round again.
+        Play("1 Fire on", "wait 1.01");
+        Assert.Equal("21", Ammo(1));
+    }
+
+    [Fact]
+    public void MeleeSwingKillsAndRefillsAmmo()
+    {
+        StartGame();
+        Play("1 Fire on", "wait 0.5", "1 Fire off", "1 Melee on");
+        Assert.True(Find<Animator>("Model").GetBool("Melee"));
+        Assert.True(Player(1).invincible);
+        GameObject enemy = GameObject.Find("Enemy");
+        enemy.transform.position = new Vector3(0, 6, 2.5f);
+        Play("wait 0.25");
+        Assert.True(Find<CapsuleCollider>("Sword").enabled);
+        Assert.True(enemy == null);
+        Assert.Equal("30", Ammo(1));
+        Play("1 Melee off", "wait 0.5");
+        Assert.False(Find<CapsuleCollider>("Sword").enabled);
+        Play("wait 1.3");
+        Assert.False(Player(1).invincible);
+    }
+}
