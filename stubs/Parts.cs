@@ -39,7 +39,7 @@ namespace UnityEngine
         public void Play() => playCount++;
     }
 
-    public struct JointSpring { public float spring, damper, targetPosition; }
+    public struct JointSpring { public float targetPosition; }
     public class HingeJoint : Component { public JointSpring spring; }
 
     public class Canvas : Behaviour { public static void ForceUpdateCanvases() { } }

@@ -46,7 +46,6 @@ namespace UnityEngine
         public Collider collider { get; }
         public Collision(Collider collider) { this.collider = collider; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public struct RaycastHit

@@ -273,7 +273,7 @@ public class JobTests
         Assert.Equal("Score: -100", Text("ScoreText"));
         Assert.True(thief.stoleLoot);
         Assert.Equal((Color)new Color32(255, 219, 179, 0), thief.GetComponentInChildren<SkinnedMeshRenderer>().material.color);
-        Assert.Equal("Waypoint", thief.target.tag);
+        Assert.True(thief.target.CompareTag("Waypoint"));
         Play("wait 6");
         Assert.Equal("ShipBoardingArea", thief.target.name);
         Play("wait 6");
