@@ -18,6 +18,7 @@ public static class Scenes
 
     public static void Register(bool kbmControls)
     {
+        // Bullets pass each other, as the project's layer collision settings would have it.
         Physics.IgnoreLayerCollision(8, 8);
         GameObject bullet = Prefab("Bullet");
         bullet.layer = 8;

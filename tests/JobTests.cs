@@ -69,8 +69,9 @@ public class JobTests
         Assert.Equal(1, Find<Animator>("Model").GetFloat("Forward"));
         Play("1 Look 1 0", "wait 0.01");
         Assert.Equal(new Vector3(1, 0, 0), Player(1).transform.forward);
+        Vector3 paused = Player(1).transform.position;
         Play("1 Pause", "wait 1");
-        Assert.Equal(-5.1f, Player(1).transform.position.z, 2);
+        Assert.Equal(paused, Player(1).transform.position);
     }
 
     [Fact]
