@@ -44,7 +44,7 @@ public class BaseBullet : MonoBehaviour
         Debug.Log("HItting a  " + collision.gameObject.name);
         if(collision.gameObject.CompareTag("Enemy"))
 		{
-			Instantiate(HitParticle, collision.gameObject.transform.position, new Quaternion(0, 0, 0, 0));
+			Instantiate(HitParticle, collision.gameObject.transform.position, Quaternion.identity);
 
             Debug.Log("Im > " + collision.gameObject.name + " at > " + collision.gameObject.transform.position);
         }
@@ -53,7 +53,7 @@ public class BaseBullet : MonoBehaviour
         if ((!collision.gameObject.CompareTag("Player") && !collision.gameObject.CompareTag("Enemy") && !collision.gameObject.CompareTag("Loot")) || collision.gameObject.CompareTag("IgnoreCollision"))
         {
            
-            Instantiate(HitParticle, collision.gameObject.transform.position, new Quaternion(0, 0, 0, 0));
+            Instantiate(HitParticle, collision.gameObject.transform.position, Quaternion.identity);
             Destroy(this.gameObject);
         }
 

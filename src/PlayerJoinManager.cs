@@ -92,8 +92,8 @@ public class PlayerJoinManager : MonoBehaviour
                 }
                 else {
                     PlayerObj = PlayerInput.all;
-                    // Destroys only the PlayerInput component, not its GameObject.
-                    Destroy(PlayerObj[PlayerInput.all.Count - 1]);
+                    // Destroys the refused player's whole GameObject.
+                    Destroy(PlayerObj[PlayerInput.all.Count - 1].gameObject);
                 }
             }
             else {

@@ -6,6 +6,8 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class PleaseDontStopTheMusic : MonoBehaviour
 {
+    private static PleaseDontStopTheMusic instance;
+
     // Start is called before the first frame update
     void Start()
     {
@@ -30,6 +32,13 @@ public class PleaseDontStopTheMusic : MonoBehaviour
 
 	private void Awake()
 	{
+        // A menu loaded again brings its own copy; the one already playing stays.
+        if (instance != null)
+        {
+            Destroy(this.gameObject);
+            return;
+        }
+        instance = this;
         DontDestroyOnLoad(this.gameObject);
 
     }

@@ -37,6 +37,8 @@ public class TopDownPlayerController : MonoBehaviour
     [SerializeField] private Mesh DefaultGunMesh;
 
     public bool invincible { get; set; }
+    // Invincibility windows still running; the last one to end clears invincible.
+    private int invincibleWindows;
 
     /// <summary>
     /// Ammo and fire rate are reset together by ReloadAmmo; RapidFire raises the cap to 120 until
@@ -387,8 +389,9 @@ public class TopDownPlayerController : MonoBehaviour
                 }
 
                 // The mouse-driven destination is a point 20 units along the last click ray,
-                // flattened to the player's height.
-                agent.destination = new Vector3(raycast.GetPoint(20).x, transform.position.y, raycast.GetPoint(20).z);
+                // flattened to the player's height. Before the first click there is no ray.
+                if (raycast.direction != Vector3.zero)
+                    agent.destination = new Vector3(raycast.GetPoint(20).x, transform.position.y, raycast.GetPoint(20).z);
             }
 
             //Listen and parse for Ability input
@@ -584,12 +587,12 @@ public class TopDownPlayerController : MonoBehaviour
         {
             //default dash range
             float abilityRange = 1000;
-            //activate the state to could the time, might be the wrong order
-            eAbilityInfo.activateAbility(transform);
-            eAbilityInfo.setTimeAbilityWasActivated(Time.realtimeSinceStartup);
 
             if (isEReady)
             {
+                //activate the ability and start its cooldown
+                eAbilityInfo.activateAbility(transform);
+                eAbilityInfo.setTimeAbilityWasActivated(Time.realtimeSinceStartup);
                 bool isDeathEffect = false;
 
 
@@ -672,14 +675,15 @@ public class TopDownPlayerController : MonoBehaviour
     }
 
     /*
-     * Coroutine to handle the vincibility, sets to true and then sets to false
+     * Coroutine to handle the vincibility, sets to true and then sets to false once no other window is open
      */
     IEnumerator invincibility(float timeInSeconds)
     {
-
+        invincibleWindows++;
         invincible = true;
         yield return new WaitForSeconds(timeInSeconds);
-        invincible = false;
+        if (--invincibleWindows == 0)
+            invincible = false;
     }
 
     /// <summary>

@@ -59,9 +59,9 @@ public class TreasurePileScript : MonoBehaviour
 
             EnemyAIController script = other.gameObject.GetComponent<EnemyAIController>();
 
-            // Thieves steal only while score is zero or more, so score can fall to about -100 at
-            // most from one theft.
-            if (script.isThief && gameData.score >= 0)
+            // A thief steals once, and only while score is zero or more, so score can fall to about
+            // -100 at most from one theft.
+            if (script.isThief && !script.stoleLoot && gameData.score >= 0)
             {
                 StolenCoins.Play();
                 gameData.scoreIncrement(-100);

@@ -17,6 +17,10 @@ public class JobTests
         Start();
         Play("wait 0.1", "play", "wait 0.1");
         Assert.NotNull(GameObject.Find("Music"));
+        // Back to the menu from the lobby: only the music already playing is left.
+        SceneManager.LoadScene("MainMenu");
+        Play("wait 0.1", "play", "wait 0.1");
+        Assert.Equal(1, Count("Music"));
         Play("join", "wait 0.1", "1 StartGame", "wait 0.01");
         Assert.Equal("SampleScene", SceneManager.GetActiveScene().name);
         Assert.Null(GameObject.Find("Music"));
@@ -180,7 +184,10 @@ public class JobTests
         Assert.Equal("30", Ammo(1));
         Play("1 Melee off", "wait 0.5");
         Assert.False(Find<CapsuleCollider>("Sword").enabled);
+        // The release's window outlasts the press's.
         Play("wait 1.3");
+        Assert.True(Player(1).invincible);
+        Play("wait 0.25");
         Assert.False(Player(1).invincible);
     }
 
@@ -202,7 +209,8 @@ public class JobTests
         Assert.Equal(new Color(255, 0, 0), Find<Image>("EAbilityImage").color);
         Play("wait 2");
         Assert.False(Find<MeshRenderer>("HumanBullet").enabled);
-        Play("wait 1.1");
+        // A dash during the cooldown does not restart it.
+        Play("1 Dash", "wait 1.1");
         Assert.False(Player(1).invincible);
         Assert.Equal(new Color(255, 255, 255), Find<Image>("EAbilityImage").color);
 
@@ -372,6 +380,8 @@ public class JobTests
     public void RightClickWalksAKeyboardAndMousePlayer()
     {
         StartGame(1, kbmControls: true);
+        Play("1 Move 1 0", "1 Dash", "1 Move 0 0", "wait 1");
+        Assert.Equal(new Vector3(10, 6, 0), Player(1).transform.position);
         Play("click 10 -5", "wait 2");
         Assert.Equal(new Vector3(10, 6, -5), Player(1).transform.position);
     }

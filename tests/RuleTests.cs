@@ -106,6 +106,17 @@ public class RuleTests
         Assert.Equal("Score: -1", Text("ScoreText"));
         Assert.False(thief.stoleLoot);
         Assert.Equal("TreasurePile", thief.target.name);
+
+        // A thief carrying loot back through the pile takes nothing more.
+        StartGame();
+        Data.scoreIncrement(200);
+        Play("wait 8");
+        thief = Find<EnemyAIController>("Thief");
+        thief.transform.position = new Vector3(0, 6, -30);
+        Play("wait 0.02");
+        thief.transform.position = new Vector3(0, 6, -10);
+        Play("wait 0.02");
+        Assert.Equal("Score: 100", Text("ScoreText"));
     }
 
     [Fact]
