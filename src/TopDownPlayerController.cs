@@ -44,7 +44,7 @@ public class TopDownPlayerController : MonoBehaviour
     /// Ammo and fire rate are reset together by ReloadAmmo; RapidFire raises the cap to 120 until
     /// the next reload puts it back to 30.
     /// </summary>
-    private int maXAmmo = 30;
+    private int maxAmmo = 30;
     private int currentAmmo = 30;
 
     [SerializeField]
@@ -151,7 +151,7 @@ public class TopDownPlayerController : MonoBehaviour
         timeLostAmmo = -1;
         isRapidFire = true;
         gunFireRate = .05f;
-        maXAmmo = 120;
+        maxAmmo = 120;
         currentAmmo = 120;
     }
 
@@ -208,7 +208,6 @@ public class TopDownPlayerController : MonoBehaviour
         myPIP.GetComponent<RectTransform>().anchoredPosition3D = GameObject.Find("PlayersObj").GetComponent<PersistentPlayer>().getAvailPIP();
         PlayerMesh.material = GameObject.Find("PlayersObj").GetComponent<PersistentPlayer>().getAvailMat();
 
-        float temPipYPos = myPIP.GetComponent<RectTransform>().anchoredPosition3D.y;
         Canvas.ForceUpdateCanvases();
     }
 
@@ -402,8 +401,8 @@ public class TopDownPlayerController : MonoBehaviour
             {
 
 
-                Vector3 normalMoveVectorToTheRightOfDoc = new Vector3(moveVector.x, 0, moveVector.y).normalized;
-                CharacterAnimationScript.UpdateAnimator(moveVector, lookVector, normalMoveVectorToTheRightOfDoc);
+                Vector3 normalMoveVector = new Vector3(moveVector.x, 0, moveVector.y).normalized;
+                CharacterAnimationScript.UpdateAnimator(moveVector, lookVector, normalMoveVector);
                 //Handle left joystick
                 if (Mathf.Abs(lookVector.x) >= 0.1f || Mathf.Abs(lookVector.y) >= 0.1)
                 {
@@ -418,7 +417,7 @@ public class TopDownPlayerController : MonoBehaviour
                     transform.rotation = Quaternion.AngleAxis(Mathf.Atan2(moveVector.x, moveVector.y) * Mathf.Rad2Deg * Time.timeScale, Vector3.up);
                 }
                 //Left Joystick movement
-                characterController.Move(Time.deltaTime * normalMoveVectorToTheRightOfDoc * moveSpeed);
+                characterController.Move(Time.deltaTime * normalMoveVector * moveSpeed);
             }
             Debug.Log("AlivePOS");
             // Height is pinned to 6 every frame so CharacterController moves and dashes never
@@ -454,11 +453,11 @@ public class TopDownPlayerController : MonoBehaviour
         // Rapid fire ends on reload: the cap goes back to 30 and the fire rate to 0.1 s.
         if (isRapidFire)
         {
-            maXAmmo = 30;
+            maxAmmo = 30;
             gunFireRate = .1f;
             isRapidFire = false;
         }
-        currentAmmo = maXAmmo;
+        currentAmmo = maxAmmo;
         timeLostAmmo = -1;
     }
 
@@ -549,7 +548,7 @@ public class TopDownPlayerController : MonoBehaviour
     /// <summary>
     /// When the player presses exit during the pause screen, the game will bring them to the main menu. That is it.
     /// </summary>
-    void OnExit(InputValue dashVal)
+    void OnExit(InputValue exitVal)
     {
         // Exiting is only accepted while paused. Both persistent root objects are destroyed so the
         // main menu starts without old players or manager state.
@@ -565,7 +564,7 @@ public class TopDownPlayerController : MonoBehaviour
     /// <summary>
     /// Pause menu toggle
     /// </summary>
-    void OnPause(InputValue dashVal)
+    void OnPause(InputValue pauseVal)
     {
         if (Time.timeScale == 0)
         {
@@ -700,7 +699,7 @@ public class TopDownPlayerController : MonoBehaviour
                 isQReady = false;
                 // The Q cooldown is timed with scaled time, while E uses realtimeSinceStartup, so
                 // only Q pauses with the game.
-                StartCoroutine(ai(qAbilityInfo.getCooldown()));
+                StartCoroutine(qAbilityCooldown(qAbilityInfo.getCooldown()));
             }
         }
         if (Input.GetKey("w"))
@@ -746,11 +745,11 @@ public class TopDownPlayerController : MonoBehaviour
         }
     }
 
-    IEnumerator ai(float cooldownDelay)
+    IEnumerator qAbilityCooldown(float cooldownDelay)
     {
         yield return new WaitForSeconds(cooldownDelay);
         QAbilityImage.color = new Color(255, 255, 255);
-        StopCoroutine(ai(cooldownDelay));
+        StopCoroutine(qAbilityCooldown(cooldownDelay));
         isQReady = true;
     }
 }
