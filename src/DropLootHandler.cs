@@ -33,20 +33,19 @@ public class DropLootHandler : MonoBehaviour
     /// Rolls one random prefab, then a percent check against that prefab's drop rate.
     /// </summary>
     public void dropLoot(GameObject owner) {
-        // The float Range overload can return the array length itself before the cast, which would
-        // index past the end.
-        loot = lootToDropArray[(int)Random.Range(0, lootToDropArray.Length)];
+        loot = lootToDropArray[Random.Range(0, lootToDropArray.Length)];
         lootInfo = loot.GetComponent<BasePickup>();
 
-        // Float range cast to int gives 0 through 100, or 101 at the rare upper bound.
-        int randomNum = (int)Random.Range(0, 101);
+        // The int overload excludes the max, so this gives 0 through 100.
+        int randomNum = Random.Range(0, 101);
 
         Debug.Log("RInt " + randomNum.ToString() + " Drop Rate: " + lootInfo.getDropRate());
 
-        // A drop rate of 100 always passes; 0 never does and falls to the generic drop.
+        // A drop rate of 100 fails only on a roll of 100; 0 never passes and falls to the generic
+        // drop.
         if (randomNum < lootInfo.getDropRate() && lootInfo != null)
         {
-           var bagOfCoins = Instantiate(loot, new Vector3(this.gameObject.transform.position.x, 7.0F, this.gameObject.transform.position.z), this.gameObject.transform.rotation);
+           Instantiate(loot, new Vector3(this.gameObject.transform.position.x, 7.0F, this.gameObject.transform.position.z), this.gameObject.transform.rotation);
         }
         else if (owner != null) {
    
