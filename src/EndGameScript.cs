@@ -48,7 +48,7 @@ public class EndGameScript : MonoBehaviour
         return;
     }
 
-    public void EndGameWtihVictory() {
+    public void EndGameWithVictory() {
         // The canvas prefab must hold a TMP_Text in its children.
         var victoryObj = Instantiate(GameOverCanvas);
 

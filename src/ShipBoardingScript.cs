@@ -36,8 +36,8 @@ public class ShipBoardingScript : MonoBehaviour
     {
         if (other.gameObject.CompareTag("Enemy"))
         {
-            EnemyAIController tmp = other.gameObject.GetComponent<EnemyAIController>();
-            if (tmp.isThief && tmp.stoleLoot)
+            EnemyAIController enemy = other.gameObject.GetComponent<EnemyAIController>();
+            if (enemy.isThief && enemy.stoleLoot)
             {
                 LootStolenAudio.Play();
                 // Defeat only happens when score is already below zero; arriving thieves still die

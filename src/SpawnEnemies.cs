@@ -36,7 +36,7 @@ public class SpawnEnemies : MonoBehaviour
             }
             else
             {
-                GameObject.Find("GameManager").GetComponent<EndGameScript>().EndGameWtihVictory();
+                GameObject.Find("GameManager").GetComponent<EndGameScript>().EndGameWithVictory();
             }
         }
     }
