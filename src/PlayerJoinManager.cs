@@ -91,7 +91,6 @@ public class PlayerJoinManager : MonoBehaviour
                     gameData.scoreIncrement(-respawnCost);
                 }
                 else {
-                    PlayerObj = PlayerInput.all;
                     // Destroys the refused player's whole GameObject.
                     Destroy(PlayerObj[PlayerInput.all.Count - 1].gameObject);
                 }
