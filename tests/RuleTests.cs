@@ -5,7 +5,7 @@ using UnityEngine.InputSystem;
 using Xunit;
 using static Game;
 
-/// <summary>The rules and branches the jobs rest on.</summary>
+/// <summary>The rules and branches the gameplay rests on.</summary>
 public class RuleTests
 {
     [Fact]

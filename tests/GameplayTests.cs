@@ -8,8 +8,8 @@ using UnityEngine.UI;
 using Xunit;
 using static Game;
 
-/// <summary>One test a job of the game, from the example's start.</summary>
-public class JobTests
+/// <summary>One test for each thing the game does, from the example's start.</summary>
+public class GameplayTests
 {
     [Fact]
     public void MenuMusicLivesIntoTheLobbyOnly()
